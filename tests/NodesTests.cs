@@ -86,6 +86,24 @@ public class NodesTests
 	}
 
 	[Fact]
+	public void ChangesDuringInitialisationAreSortedAtEndInit()
+	{
+		UltraTree tree = new UltraTree();
+		tree.Override.Sort = SortType.Ascending;
+		tree.Nodes.Add( "a", "a" );
+		tree.Nodes.Add( "b", "b" );
+		Assert.Equal( "a,b", Texts( tree.Nodes ) );
+
+		tree.BeginInit();
+		tree.Nodes[ 0 ].Text = "c";
+		Assert.Equal( "c,b", Texts( tree.Nodes ) );
+
+		tree.EndInit();
+		Assert.Equal( "b,c", Texts( tree.Nodes ) );
+		Assert.Same( tree.Nodes[ 0 ], tree.TopNode );
+	}
+
+	[Fact]
 	public void EqualNodesKeepTheirOrderBothWays()
 	{
 		UltraTree tree = new UltraTree();
