@@ -41,7 +41,7 @@ namespace Infragistics.Win.UltraWinTree
 		private int itemHeight;
 		private int itemHeightVersion;
 		private TreeKeyActionMappings keyActionMappings;
-		private bool saveSettings = true;
+		private bool saveSettings;
 
 		private int borderStyleNodeVersion;
 		private int columnStructureVersion;
