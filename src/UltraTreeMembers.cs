@@ -788,7 +788,7 @@ namespace Infragistics.Win.UltraWinTree
 
 			this.VisitNodes( this.Nodes, node =>
 			{
-				if ( stored.Contains( this.settingsKey + "\t" + node.Key ) )
+				if ( stored.Contains( this.SettingsEntryPrefix + node.Key ) )
 					node.Expanded = true;
 			} );
 		}
@@ -803,7 +803,7 @@ namespace Infragistics.Win.UltraWinTree
 			this.VisitNodes( this.Nodes, node =>
 			{
 				if ( node.Expanded )
-					expanded.Add( this.settingsKey + "\t" + node.Key );
+					expanded.Add( this.SettingsEntryPrefix + node.Key );
 			} );
 
 			this.StoreSettings( expanded );
@@ -817,6 +817,12 @@ namespace Infragistics.Win.UltraWinTree
 			this.StoreSettings( new List<string>() );
 		}
 
+		// What each stored entry of this tree starts with; the node's key follows.
+		private string SettingsEntryPrefix
+		{
+			get { return this.settingsKey + "\t"; }
+		}
+
 		// Replaces the entries under SettingsKey with entries and saves.
 		private void StoreSettings( List<string> entries )
 		{
@@ -825,7 +831,7 @@ namespace Infragistics.Win.UltraWinTree
 
 			foreach ( string entry in settings.ExpandedNodes )
 			{
-				if ( !entry.StartsWith( this.settingsKey + "\t", StringComparison.Ordinal ) )
+				if ( !entry.StartsWith( this.SettingsEntryPrefix, StringComparison.Ordinal ) )
 					stored.Add( entry );
 			}
 
