@@ -1148,7 +1148,7 @@ namespace Infragistics.Win.UltraWinTree
 					
 					(long)UltraTreeState.CellInEditMode,		// Disallowed States
 
-					(long) ( UltraTreeState.ActiveCell | UltraTreeState.HasNodeChangesPending ) ),	// Required States
+					(long)UltraTreeState.ActiveCell ),	// Required States
 				
 				new ActionStateMapping( 
 

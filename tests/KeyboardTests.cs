@@ -126,5 +126,6 @@ public class KeyboardTests
 		Assert.True( mappings.IsActionAllowed( UltraTreeAction.NextNode, (long)UltraTreeState.NodeHasChildren ) );
 		Assert.False( mappings.IsActionAllowed( UltraTreeAction.NextNode, (long)( UltraTreeState.InEdit | UltraTreeState.NodeExpandable ) ) );
 		Assert.True( mappings.IsActionAllowed( UltraTreeAction.NoAction, -1 ) );
+		Assert.True( mappings.IsActionAllowed( UltraTreeAction.BelowCell, (long)UltraTreeState.ActiveCell ) );
 	}
 }
