@@ -601,7 +601,7 @@ namespace Infragistics.Win.UltraWinTree
 
 			// Need to ensureNodeVisibilty by verifying toplevel node
 			if ( this.VisibleNodesArray.Count > 0 )
-				this.TopNode = this.VisibleNodesArray[ 0 ] as UltraTreeNode;
+				this.TopNode = this.VisibleNodesArray[ 0 ];
 							
 			// Only check visibility if we don't visibly show all visible nodes
 			if ( this.AllVisibleNodesAreInView == false )
